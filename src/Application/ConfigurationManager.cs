@@ -1,6 +1,7 @@
 using JalreZa.Application;
 using JalreZa.Data;
 using Microsoft.Extensions.Configuration;
+using IConfigurationManager = JalreZa.Application.IConfigurationManager;
 using System.Threading;
 
 namespace JalreZa.WasmClient.Application;

@@ -31,10 +31,10 @@ public class MessageBox : MessageBoxBase
 			builder2.AddAttribute(8, "CssClass", "popup-button");
 			builder2.AddAttribute(9, "RenderStyle", ButtonRenderStyle.Primary);
 			builder2.AddAttribute(10, "Text", Resources.MessageResult_OK);
-			builder2.AddAttribute(11, "Visible", IsResultButtonVisible(MessageResult.OK));
+			builder2.AddAttribute(11, "Visible", IsResultButtonVisible(MessageResult.Ok));
 			// Each click reports its own result; adding a result means adding a button block here
 			// with new sequence numbers.
-			builder2.AddAttribute(12, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnResultButtonClick(MessageResult.OK)));
+			builder2.AddAttribute(12, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnResultButtonClick(MessageResult.Ok)));
 			builder2.CloseComponent();
 			builder2.AddMarkupContent(13, "\r\n\t\t");
 			builder2.OpenComponent<DxButton>(14);
