@@ -36,7 +36,7 @@ public class DxPopup : ComponentBase, IPopupElementInfo
 
     protected override void OnParametersSet()
     {
-        _focusPending = Visible && !_shown;
+        _focusPending |= Visible && !_shown;
         _shown = Visible;
     }
 
