@@ -80,9 +80,10 @@ public class DialogTests
 
         app.InvokeAsync(() => viewService.ShowView(new ViewCriteria("WebBrowser?Url=http://localhost/secret")));
         Assert.Equal("http://localhost/secret", navigation.Uri);
+        app.InvokeAsync(() => viewService.ShowView(new ViewCriteria("WebBrowser?Url=http://localhost/?page=2")));
 
         app.InvokeAsync(viewService.HideView);
-        Assert.Equal("http://localhost/", navigation.Uri);
+        Assert.Equal("http://localhost/secret", navigation.Uri);
     }
 
     [Fact]
