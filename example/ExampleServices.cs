@@ -1,4 +1,3 @@
-using Blazored.LocalStorage;
 using DevExpress.Blazor;
 using DevExpress.Blazor.Localization;
 using JalreZa.Application;
@@ -11,7 +10,6 @@ using JalreZa.WasmClient.Security.Authentication;
 using JalreZa.WasmClient.Security.Authorization;
 using JalreZa.WasmClient.Services;
 using Microsoft.AspNetCore.Components.Authorization;
-using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.JSInterop;

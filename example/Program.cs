@@ -1,7 +1,6 @@
 using JalreZa.WasmClient.Components;
 using JalreZa.WasmClient.Example;
 using Microsoft.AspNetCore.Components.WebAssembly.Hosting;
-using Microsoft.Extensions.DependencyInjection;
 
 var builder = WebAssemblyHostBuilder.CreateDefault(args);
 builder.RootComponents.Add<App>("#app");

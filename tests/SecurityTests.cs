@@ -2,7 +2,6 @@ using System.Security.Claims;
 using Bunit;
 using JalreZa.WasmClient.Example;
 using JalreZa.WasmClient.Example.Pages;
-using JalreZa.WasmClient.Security.Authentication;
 using JalreZa.WasmClient.Security.Authorization;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
