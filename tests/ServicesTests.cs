@@ -22,7 +22,7 @@ public class ServicesTests
         var tick = typeof(VersionInfoBase).GetMethod("_timer_Elapsed", BindingFlags.NonPublic | BindingFlags.Instance)!;
         info.InvokeAsync(() => tick.Invoke(info.Instance, new object?[] { null, null }));
 
-        info.WaitForAssertion(() => Assert.Equal("A new version is available. Please update your browser.", info.Find("i.version-info-outdated").GetAttribute("title")));
+        info.WaitForAssertion(() => Assert.Equal("A new version (1.1.0) is available.", info.Find("i.version-info-outdated").GetAttribute("title")));
         Assert.Equal("1.1.0", info.Instance.LatestVersion);
     }
 
