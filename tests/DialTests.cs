@@ -44,6 +44,17 @@ public class DialTests
         await cache.SetDialAsync("Colors", new Dial { ValueMember = "Id", DisplayMember = "Name" }, None);
         Assert.Empty(((Dial)cache.GetDial("Colors", None)!).Entries);
         Assert.Equal(2, context.Storage.Count);
+
+        // A lookup while a save waits on the storage under the lock reads as a miss at once.
+        var held = new TaskCompletionSource();
+        context.LocalStorage.Held = held.Task;
+        var saving = cache.SetDialAsync("Sizes", new Dial(), None);
+        var lookup = Task.Run(() => cache.GetDial("Colors", None));
+        Assert.True(lookup.Wait(TimeSpan.FromSeconds(5)));
+        Assert.Null(lookup.Result);
+        held.SetResult();
+        await saving;
+        Assert.NotNull(cache.GetDial("Colors", None));
     }
 
     [Fact]

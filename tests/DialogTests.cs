@@ -1,3 +1,4 @@
+using System.Reflection;
 using Bunit;
 using JalreZa.Client.Components;
 using JalreZa.Client.Interfaces;
@@ -27,6 +28,11 @@ public class DialogTests
             Assert.Equal("Bob", app.Find("#form-result").TextContent);
             Assert.Empty(app.FindAll(".dxbl-popup"));
         }, TimeSpan.FromSeconds(5));
+
+        // The closed dialog's nested box has left the render tree, so only the layout's box hears
+        // the handler.
+        var showing = (Delegate)typeof(DialogBoxHandler).GetField(nameof(DialogBoxHandler.ShowingDialog), BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(context.Get<DialogBoxHandler>())!;
+        Assert.Single(showing.GetInvocationList());
     }
 
     [Fact]

@@ -25,11 +25,14 @@ public class ExampleContext : BunitContext
         Services.RemoveAll<IAuthorizationService>();
         Services.AddExampleServices(configuration, "http://localhost/");
         Services.AddSingleton(new HttpClient(Server) { BaseAddress = new Uri("http://localhost/") });
-        Services.AddSingleton<IJSRuntime>(new LocalStorageRuntime(Storage, JSInterop.JSRuntime));
+        LocalStorage = new LocalStorageRuntime(Storage, JSInterop.JSRuntime);
+        Services.AddSingleton<IJSRuntime>(LocalStorage);
         JalreZa.Services.ServiceProvider.Current = Services;
     }
 
     public Dictionary<string, string> Storage { get; } = new();
+
+    public LocalStorageRuntime LocalStorage { get; }
 
     public ServerFiles Server { get; } = new();
 
@@ -53,11 +56,16 @@ public class ServerFiles : HttpMessageHandler
 {
     public List<string> Requests { get; } = new();
 
+    /// <summary>
+    /// Paths that are answered as not found, as when the server cannot be reached.
+    /// </summary>
+    public HashSet<string> Failing { get; } = new();
+
     protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
     {
         Requests.Add(request.RequestUri!.AbsolutePath);
         var path = Path.Combine(AppContext.BaseDirectory, "wwwroot", request.RequestUri.AbsolutePath.TrimStart('/'));
-        return Task.FromResult(File.Exists(path)
+        return Task.FromResult(File.Exists(path) && !Failing.Contains(request.RequestUri.AbsolutePath)
             ? new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent(File.ReadAllText(path)) }
             : new HttpResponseMessage(HttpStatusCode.NotFound));
     }
@@ -68,6 +76,11 @@ public class ServerFiles : HttpMessageHandler
 /// </summary>
 public class LocalStorageRuntime(Dictionary<string, string> storage, IJSRuntime other) : IJSInProcessRuntime
 {
+    /// <summary>
+    /// While set, the asynchronous storage calls wait for it, as the browser's may.
+    /// </summary>
+    public Task? Held { get; set; }
+
     public TResult Invoke<TResult>(string identifier, params object?[]? args)
     {
         var key = (string)args![0]!;
@@ -83,7 +96,13 @@ public class LocalStorageRuntime(Dictionary<string, string> storage, IJSRuntime 
     }
 
     public ValueTask<TValue> InvokeAsync<TValue>(string identifier, object?[]? args)
-        => identifier.StartsWith("localStorage.") ? ValueTask.FromResult(Invoke<TValue>(identifier, args)) : other.InvokeAsync<TValue>(identifier, args);
+        => identifier.StartsWith("localStorage.") ? AnswerAsync<TValue>(identifier, args) : other.InvokeAsync<TValue>(identifier, args);
+
+    private async ValueTask<TValue> AnswerAsync<TValue>(string identifier, object?[]? args)
+    {
+        await (Held ?? Task.CompletedTask);
+        return Invoke<TValue>(identifier, args);
+    }
 
     public ValueTask<TValue> InvokeAsync<TValue>(string identifier, CancellationToken cancellationToken, object?[]? args)
         => InvokeAsync<TValue>(identifier, args);

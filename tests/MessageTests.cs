@@ -48,17 +48,20 @@ public class MessageTests
     }
 
     [Fact]
-    public async Task Messages_of_no_known_type_and_answers_to_another_message_are_refused()
+    public async Task Messages_of_no_known_type_or_with_no_box_and_answers_to_another_message_are_refused()
     {
         using var context = new ExampleContext();
-        var box = context.Render<MessageBox>();
         var handler = context.Get<MessageBoxHandler>();
+        Assert.Equal(MessageResult.None, handler.ShowMessage(new Message("No box", MessageType.Error)));
+        Assert.Equal(MessageResult.None, await handler.ShowMessageAsync(new Message("No box?", MessageType.Confirmation)));
+        var box = context.Render<MessageBox>();
 
         Assert.Equal(MessageResult.None, handler.ShowMessage(new Message("None", MessageType.None)));
         Assert.Equal(MessageResult.None, await handler.ShowMessageAsync(new Message("None", MessageType.None)));
         Assert.Empty(box.FindAll(".dxbl-popup"));
 
         await box.InvokeAsync(() => handler.ShowMessage(new Message("Shown", MessageType.Error)));
+        Assert.Equal("Shown", box.Find(".dxbl-popup-body").TextContent);
         Assert.Throws<InvalidOperationException>(() => handler.SetMessageResult(new Message("Other", MessageType.Error), MessageResult.Ok));
     }
 

@@ -20,6 +20,15 @@ public class ServicesTests
 
         // The timer ticks every five minutes; its tick is run at once, on the renderer's context.
         var tick = typeof(VersionInfoBase).GetMethod("_timer_Elapsed", BindingFlags.NonPublic | BindingFlags.Instance)!;
+        var timer = (System.Timers.Timer)typeof(VersionInfoBase).GetField("_timer", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(info.Instance)!;
+
+        // A failed check still starts the timer again.
+        context.Server.Failing.Add("/server/version.txt");
+        info.InvokeAsync(() => tick.Invoke(info.Instance, new object?[] { null, null }));
+        Assert.True(SpinWait.SpinUntil(() => timer.Enabled, TimeSpan.FromSeconds(5)));
+        Assert.False(info.Instance.IsOutdated);
+
+        context.Server.Failing.Clear();
         info.InvokeAsync(() => tick.Invoke(info.Instance, new object?[] { null, null }));
 
         info.WaitForAssertion(() => Assert.Equal("A new version (1.1.0) is available.", info.Find("i.version-info-outdated").GetAttribute("title")));

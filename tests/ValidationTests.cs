@@ -29,6 +29,10 @@ public class ValidationTests
         var editContext = new EditContext(people).AddNotifyDataErrorInfoValidation();
 
         Assert.Single(editContext.GetValidationMessages());
+        var secondName = new FieldIdentifier(people[1], nameof(ExamplePerson.Name));
+        Assert.Equal("Name is required.", Assert.Single(editContext.GetValidationMessages(secondName)));
+        editContext.NotifyFieldChanged(secondName);
+        Assert.Single(editContext.GetValidationMessages(secondName));
         people.Add(new ExamplePerson());
         Assert.Equal(2, editContext.GetValidationMessages().Count());
         people.RemoveAt(2);

@@ -6,7 +6,7 @@ namespace JalreZa.WasmClient.Components;
 /// <summary>
 /// Re-renders its content whenever the busy state changes.
 /// </summary>
-public class BusySpinnerBase : ComponentBase
+public class BusySpinnerBase : ComponentBase, IDisposable
 {
     [Inject]
     protected BusyHandler BusyHandler { get; private set; }
@@ -16,7 +16,7 @@ public class BusySpinnerBase : ComponentBase
 
     protected override Task OnInitializedAsync()
     {
-        // The handler is never detached, so the injected instance keeps this component alive.
+        // Detached in Dispose, so the injected instance does not keep this component alive.
         BusyHandler.PropertyChanged += BusyHandler_PropertyChanged;
 
         return base.OnInitializedAsync();
@@ -25,5 +25,10 @@ public class BusySpinnerBase : ComponentBase
     private void BusyHandler_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
     {
         this.StateHasChanged();
+    }
+
+    public void Dispose()
+    {
+        BusyHandler.PropertyChanged -= BusyHandler_PropertyChanged;
     }
 }

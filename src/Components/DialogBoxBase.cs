@@ -11,7 +11,7 @@ namespace JalreZa.WasmClient.Components;
 /// Hosts one modal dialog at a time, driven by DialogBoxHandler events, and mirrors button and
 /// header settings pushed up from a FormBase child.
 /// </summary>
-public class DialogBoxBase : ComponentBase
+public class DialogBoxBase : ComponentBase, IDisposable
     {
     private bool _shouldSetResult = false;
     /// <summary>
@@ -206,6 +206,16 @@ public class DialogBoxBase : ComponentBase
     protected void OnClosed(PopupClosedEventArgs e)
         {
         SetResult(null);
+        }
+
+    /// <summary>
+    /// A box leaving the render tree, such as the nested box of a closed dialog, stops hearing the
+    /// handler.
+    /// </summary>
+    public void Dispose()
+        {
+        DialogBoxHandler.HidingDialog -= DialogBoxHandler_HidingDialog;
+        DialogBoxHandler.ShowingDialog -= DialogBoxHandler_ShowingDialog;
         }
 
     private sealed class Dummy : ComponentBase

@@ -46,8 +46,10 @@ namespace JalreZa.WasmClient.Components
         public IDial? GetDial(string code, Parameter[] parameters)
         {
             // The lock guards only the index lookup; reading and decompressing the stored bytes
-            // happen outside it.
-            _lock.Wait();
+            // happen outside it. A blocking wait would hold the browser's only thread while a set
+            // or remove awaits under the lock, so a held lock reads as a miss.
+            if (!_lock.Wait(0))
+                return null;
 
             XElement? e;
             try
@@ -302,9 +304,13 @@ namespace JalreZa.WasmClient.Components
                     {
                         modify = false;
 
-                        // Only the index item is removed; the dial items it referenced stay in
-                        // storage.
-                        try { _syncLocalStorageService.RemoveItem(DialCache); }
+                        // The dial items it referenced are removed with the index item.
+                        try
+                        {
+                            foreach (XAttribute dialId in _dialCacheMetadata.Root!.Elements().Attributes(Id))
+                                _syncLocalStorageService.RemoveItem(dialId.Value);
+                            _syncLocalStorageService.RemoveItem(DialCache);
+                        }
                         catch { }
                     }
                 }

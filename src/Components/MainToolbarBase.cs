@@ -5,7 +5,7 @@ using Microsoft.AspNetCore.Components.Routing;
 
 namespace JalreZa.WasmClient.Components
 {
-    public class MainToolbarBase : ComponentBase
+    public class MainToolbarBase : ComponentBase, IDisposable
     {
         /// <summary>
         /// Tracked so its RequerySuggested handler can be unhooked when the items are replaced.
@@ -72,6 +72,12 @@ namespace JalreZa.WasmClient.Components
         {
             // Null content hides the toolbar and unhooks the previous command manager.
             SetToolbarItems(null, null);
+        }
+
+        public void Dispose()
+        {
+            NavigationManager.LocationChanged -= NavigationManager_LocationChanged;
+            RemoveEventHooks(CommandManager);
         }
     }
 }

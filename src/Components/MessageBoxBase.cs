@@ -4,7 +4,7 @@ using Microsoft.AspNetCore.Components;
 
 namespace JalreZa.WasmClient.Components
 {
-    public class MessageBoxBase : ComponentBase
+    public class MessageBoxBase : ComponentBase, IDisposable
     {
         protected Message? Message { get; private set; }
         protected bool IsVisible { get; private set; }
@@ -74,6 +74,11 @@ namespace JalreZa.WasmClient.Components
             MessageBoxHandler.SetMessageResult(message, messageResult);
 
             StateHasChanged();
+        }
+
+        public void Dispose()
+        {
+            MessageBoxHandler.ShowingMessage -= MessageBoxHandler_ShowingMessage;
         }
     }
 }

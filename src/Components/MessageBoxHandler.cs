@@ -86,6 +86,11 @@ namespace JalreZa.WasmClient.Components
 
         private MessageResult ShowMessageCore(Message message)
         {
+            // With no message box to show it, a queued message could never be answered and would
+            // hold back every later one, so it is not queued.
+            if (ShowingMessage == null)
+                return MessageResult.None;
+
             bool modify = false;
             lock (_messageItems)
             {
@@ -107,6 +112,9 @@ namespace JalreZa.WasmClient.Components
         public Task<MessageResult> ShowConfirmationAsync(Message message)
         {
             bool modify = false;
+
+            if (ShowingMessage == null)
+                return Task.FromResult(MessageResult.None);
 
             var resultSetter = new TaskCompletionSource<MessageResult>();
 

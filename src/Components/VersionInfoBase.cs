@@ -31,17 +31,17 @@ public class VersionInfoBase : ComponentBase, IDisposable
 
 	void _timer_Elapsed(object? sender, ElapsedEventArgs e)
 	{
-		// Stopped while the check runs so slow replies cannot overlap; restarted once the result
-		// is in.
+		// Stopped while the check runs so slow replies cannot overlap; restarted once the check
+		// ends, failed or not, unless the component is disposed by then.
 		_timer!.Stop();
 		ApplicationStateCommand.ExecuteAsync().ContinueWith(t =>
 		{
+			_timer?.Start();
 			// An unparseable version on either side leaves IsOutdated false rather than throwing.
 			IsOutdated = Version.TryParse(CurrentVersion, out var currentVersion) &&
 									 Version.TryParse(t.Result, out var version) &&
 									 version > currentVersion;
 			LatestVersion = t.Result;
-			_timer!.Start();
 			StateHasChanged();
 		}, Async.SynchronizationContextTaskScheduler).HandleException();
 	}

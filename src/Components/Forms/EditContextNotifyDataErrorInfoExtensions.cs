@@ -107,7 +107,9 @@ namespace JalreZa.WasmClient.Components.Forms
                 List<string> errors = notifyDataErrorInfo.GetErrors(propertyInfo.Name).Cast<string>().ToList();
                 if (errors.Any())
                 {
-                    messages.Add(editContext.Field(propertyInfo.Name), errors);
+                    // Keyed on the model that reports the errors, so a collection's items show
+                    // them on their own fields.
+                    messages.Add(new FieldIdentifier(notifyDataErrorInfo, propertyInfo.Name), errors);
                 }
             }
         }
@@ -118,7 +120,7 @@ namespace JalreZa.WasmClient.Components.Forms
         private static void ValidateField(EditContext editContext, ValidationMessageStore messages, in FieldIdentifier fieldIdentifier)
         {
             messages.Clear(fieldIdentifier);
-            if (editContext.Model is INotifyDataErrorInfo notifyDataErrorInfo)
+            if (fieldIdentifier.Model is INotifyDataErrorInfo notifyDataErrorInfo)
             {
                 List<string> errors = notifyDataErrorInfo.GetErrors(fieldIdentifier.FieldName).Cast<string>().ToList();
 
