@@ -111,10 +111,10 @@ namespace JalreZa.WasmClient.Components
 
         public Task<MessageResult> ShowConfirmationAsync(Message message)
         {
-            bool modify = false;
-
             if (ShowingMessage == null)
                 return Task.FromResult(MessageResult.None);
+
+            bool modify = false;
 
             var resultSetter = new TaskCompletionSource<MessageResult>();
 
