@@ -14,7 +14,7 @@ public class EnsureBrowsingHistory : ComponentBase
 	[Inject]
 	NavigationManager NavigationManager { get; set; }
 
-	protected override void BuildRenderTree(RenderTreeBuilder __builder) { }
+	protected override void BuildRenderTree(RenderTreeBuilder builder) { }
 	protected override void OnInitialized()
 	{
 		if (BrowsingHistory.IsEmpty() == false)
