@@ -22,7 +22,7 @@ public class DialogBox : DialogBoxBase
 		// Footer hidden when neither button is shown, and header hidden when there is no header
 		// text.
 		builder.AddAttribute(5, "ShowFooter", IsAcceptButtonVisible || IsCancelButtonVisible);
-		builder.AddAttribute(6, "ShowHeader", string.IsNullOrEmpty(HeaderText).Equals(false));
+		builder.AddAttribute(6, "ShowHeader", !string.IsNullOrEmpty(HeaderText));
 		builder.AddAttribute(7, "Visible", Visible);
 		builder.AddAttribute(8, "Width", "auto");
 		builder.AddAttribute(9, "Closed", EventCallback.Factory.Create<PopupClosedEventArgs>(this, OnClosed));
@@ -35,7 +35,7 @@ public class DialogBox : DialogBoxBase
 			// the base class reach the hosted form for accept and cancel.
 			builder2.OpenComponent<DynamicComponent>(13);
 			builder2.AddAttribute(14, "Type", ComponentType);
-			builder2.AddAttribute(15, "Parameters", (IDictionary<string, object>)Parameters);
+			builder2.AddAttribute(15, "Parameters", Parameters);
 			builder2.AddComponentReferenceCapture(16, value =>
 			{
 				Form = (DynamicComponent)value;

@@ -16,7 +16,7 @@ public class DxGridValidationRowBase : ComponentBase
         {
         // Only error-severity descriptions are joined with spaces; items without message info show
         // nothing.
-        Errors = (Context.DataItem as IDataMessageInfo) is IDataMessageInfo messageInfo ? string.Join(" ", messageInfo.GetAllMessages().Where(i => i.Severity == RuleSeverity.Error).Select(i => i.Description)) : string.Empty;
+        Errors = Context.DataItem is IDataMessageInfo messageInfo ? string.Join(" ", messageInfo.GetAllMessages().Where(i => i.Severity == RuleSeverity.Error).Select(i => i.Description)) : string.Empty;
 
         base.OnParametersSet();
         }

@@ -50,7 +50,7 @@ namespace JalreZa.WasmClient.Components
         {
             if (commandManager != null)
             {
-                commandManager.RequerySuggested += new EventHandler(CommandManager_RequerySuggested);
+                commandManager.RequerySuggested += CommandManager_RequerySuggested;
             }
         }
 
@@ -58,7 +58,7 @@ namespace JalreZa.WasmClient.Components
         {
             if (commandManager != null)
             {
-                commandManager.RequerySuggested -= new EventHandler(CommandManager_RequerySuggested);
+                commandManager.RequerySuggested -= CommandManager_RequerySuggested;
             }
         }
 

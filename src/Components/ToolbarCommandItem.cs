@@ -57,7 +57,7 @@ public static class ToolbarCommandItem
 			throw new ArgumentNullException(nameof(trackStatus));
 
 		// While busy the button stays plain even if dirty, so it does not flash a colour mid-save.
-		var renderStyle = trackStatus.IsDirty && trackStatus.IsBusy.Equals(false) ?
+		var renderStyle = trackStatus.IsDirty && !trackStatus.IsBusy ?
 				trackStatus.IsSavable ? ButtonRenderStyle.Success : ButtonRenderStyle.Danger :
 				ButtonRenderStyle.None;
 

@@ -28,7 +28,7 @@ public sealed class DxDateEditLocalizer
     {
         if (isVisible) {
             await JsRuntime.InvokeVoidAsync(FunctionIdentifier, DropDownSelector,
-                Resources.DxDateEditLocalizer_Hour, Resources.DxDateEditLocalizer_Minute, Resources.DxDateEditLocalizer_Second).AsTask();
+                Resources.DxDateEditLocalizer_Hour, Resources.DxDateEditLocalizer_Minute, Resources.DxDateEditLocalizer_Second);
         }
     }
 }
