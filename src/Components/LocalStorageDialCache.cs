@@ -284,7 +284,7 @@ namespace JalreZa.WasmClient.Components
 
         private void CreateCacheMetadataIfEligible()
         {
-            bool modify = false;
+            bool keepStoredIndex = false;
 
             // The stored index is kept only when its Version attribute equals this configured
             // application version; any other version or unparsable XML starts an empty index.
@@ -294,15 +294,15 @@ namespace JalreZa.WasmClient.Components
                 try
                 {
                     _dialCacheMetadata = XDocument.Parse(_syncLocalStorageService.GetItemAsString(DialCache));
-                    modify = true;
+                    keepStoredIndex = true;
                 }
                 catch { }
 
-                if (modify)
+                if (keepStoredIndex)
                 {
                     if (_dialCacheMetadata.Root?.Attribute(Version)?.Value != appVer)
                     {
-                        modify = false;
+                        keepStoredIndex = false;
 
                         // The dial items it referenced are removed with the index item.
                         try
@@ -316,7 +316,7 @@ namespace JalreZa.WasmClient.Components
                 }
             }
 
-            if (!modify)
+            if (!keepStoredIndex)
             {
                 // The fresh index is held in memory and first written on the next save.
                 _dialCacheMetadata = XDocument.Parse($"<{DialCache} {Version}=\"{appVer}\" />");

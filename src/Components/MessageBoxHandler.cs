@@ -91,16 +91,16 @@ namespace JalreZa.WasmClient.Components
             if (ShowingMessage == null)
                 return MessageResult.None;
 
-            bool modify = false;
+            bool showAtOnce = false;
             lock (_messageItems)
             {
                 // Only a message put into an empty queue is shown at once; later ones are shown
                 // when the one before gets its result.
-                modify = _messageItems.Count == 0;
+                showAtOnce = _messageItems.Count == 0;
                 _messageItems.Enqueue(new MessageItem(message, null));
             }
 
-            if (modify)
+            if (showAtOnce)
                 ShowingMessage.Invoke(message);
 
             if (message.Type == MessageType.Confirmation)
@@ -114,17 +114,17 @@ namespace JalreZa.WasmClient.Components
             if (ShowingMessage == null)
                 return Task.FromResult(MessageResult.None);
 
-            bool modify = false;
+            bool showAtOnce = false;
 
             var resultSetter = new TaskCompletionSource<MessageResult>();
 
             lock (_messageItems)
             {
-                modify = _messageItems.Count == 0;
+                showAtOnce = _messageItems.Count == 0;
                 _messageItems.Enqueue(new MessageItem(message, resultSetter));
             }
 
-            if (modify)
+            if (showAtOnce)
                 ShowingMessage.Invoke(message);
 
             return resultSetter.Task;
