@@ -30,8 +30,7 @@ public sealed class ConfigurationManager : IConfigurationManager
 
     public T GetValue<T>(string name)
     {
-        var defaultValue = EmptyValues.Get<T>();
-        return GetValue<T>(name, defaultValue);
+        return GetValue<T>(name, EmptyValues.Get<T>());
     }
 
     public T GetValue<T>(string name, T defaultValue)

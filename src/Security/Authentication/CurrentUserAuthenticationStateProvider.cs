@@ -19,8 +19,7 @@ public class CurrentUserAuthenticationStateProvider : AuthenticationStateProvide
 
     private void CurrentUserServiceCurrentUserChanged(object? sender, CurrentUserService.CurrentUserChangedEventArgs e)
     {
-        var state = Task.FromResult(new AuthenticationState(e.NewUser));
-        NotifyAuthenticationStateChanged(state);
+        NotifyAuthenticationStateChanged(Task.FromResult(new AuthenticationState(e.NewUser)));
     }
 
     public override Task<AuthenticationState> GetAuthenticationStateAsync()

@@ -31,8 +31,7 @@ public class AuthorizationPolicyProvider : DefaultAuthorizationPolicyProvider
     /// </summary>
     private AuthorizationPolicy CreatePolicy(string policyName)
     {
-        AuthorizationPolicyBuilder builder = new AuthorizationPolicyBuilder();
-        var result = builder.AddRequirements(new PermissionRequirement(policyName)).Build();
+        var result = new AuthorizationPolicyBuilder().AddRequirements(new PermissionRequirement(policyName)).Build();
         _authorizationPoliciesCache[policyName] = result;
 
         return result;
