@@ -15,7 +15,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 namespace JalreZa.WasmClient.Example.Pages;
 
 /// <summary>
-/// Runs each job of the library as an application would.
+/// Runs each feature of the library as an application would.
 /// </summary>
 [Route("/")]
 public class Home : ComponentBase, IDisposable
